@@ -108,7 +108,7 @@ public class ConsentScript : MonoBehaviour {
 
 	}
 	public void openPrivacyPolicy(){
-		
+		Application.OpenURL(privacyPolicyLink[(int)selectedBrand]);
 	}
 
 	public void ShowConsentDialog(){

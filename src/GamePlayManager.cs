@@ -53,6 +53,12 @@ public class GamePlayManager : MonoBehaviour
 		WeaponBehavior.onBulletsUpdate-=new WeaponBehavior.WBBulletsUpdate(WeaponBehavior_onBulletsUpdate);
 		WeaponBehavior.onFireOneShot-=new WeaponBehavior.WBFireOneShot(WeaponBehavior_onFireOneShot);
 	}
+
+	void Start ()
+	{
+		SetGunAndItsSpecs();
+		startGamePlay();
+	}
 	#endregion
 	
 	#region Events

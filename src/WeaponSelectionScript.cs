@@ -108,6 +108,7 @@ public class WeaponSelectionScript : MonoBehaviour {
 		text_rank = GameObject.Find ("text_total_rank").GetComponent<TextMesh>();
 		text_cash = GameObject.Find ("text_total_cash").GetComponent<TextMesh>();
 		totalCash = PlayerPrefs.GetInt ("totalcash");
+		GameConstants.totalCash = totalCash;
 
 		text_total_cash.text = "" + totalCash;
 		
@@ -138,6 +139,8 @@ public class WeaponSelectionScript : MonoBehaviour {
 		
 		cam = GameObject.FindGameObjectWithTag ("HUDCamera").GetComponent <Camera>();
 		backButton = GameObject.Find ("BackButton");
+		selectButton = GameObject.Find ("SelectButton");
+		selectedButton = GameObject.Find ("SelectedButton");
 
 		UnlockAllButton = GameObject.Find ("UnlockAll");
 
