@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,14 +11,23 @@ using Xunit;
 // commands through the example.
 static class Play
 {
-	public static StringWriter Start (string scene)
+	static readonly FieldInfo[] constants = typeof (GameConstants).GetFields ();
+	static object[] initial;
+
+	// GameConstants as a new process has them, before any test runs.
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void RememberConstants () { initial = constants.Select (f => f.GetValue (null)).ToArray (); }
+
+	// setUp runs on the fresh install before the scene loads.
+	public static StringWriter Start (string scene, System.Action setUp = null)
 	{
 		PlayerPrefs.DeleteAll ();
-		typeof (GameConstants).TypeInitializer.Invoke (null, null);
+		for (int i = 0; i < constants.Length; i++) constants[i].SetValue (null, initial[i]);
 		SessionManager.currentLevelNumber = 0;
 		Time.timeScale = 1;
 		StringWriter output = new StringWriter ();
 		System.Console.SetOut (output);
+		if (setUp != null) setUp ();
 		Scenes.Register ();
 		Host.Load (scene);
 		Host.Frame ();
