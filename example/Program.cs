@@ -12,7 +12,7 @@ public static class Program
 	{
 		Scenes.Register ();
 		Host.Load (args.Length > 0 ? args[0] : "MainMenu");
-		Host.Frame ();
+		Settle ();
 		for (string line; (line = Console.ReadLine ()) != null;) Run (line);
 		Host.Quit ();
 	}
@@ -28,12 +28,11 @@ public static class Program
 				Console.WriteLine ("no active object " + arg);
 				return;
 			}
-			// A tap: the pointer down over the object's screen point for a frame, then up, and a
-			// frame for what it started.
+			// A tap: the pointer down over the object's screen point for a frame, then up.
 			Vector3 p = Camera.main.WorldToScreenPoint (target.transform.position);
 			Press (p.x, p.y, true);
 			Press (p.x, p.y, false);
-			Host.Frame ();
+			Settle ();
 			break;
 		case "drag":
 			// Down at the centre of the screen, moved by DX, DY, then up.
@@ -52,7 +51,7 @@ public static class Program
 			break;
 		case "load":
 			Host.Load (arg);
-			Host.Frame ();
+			Settle ();
 			break;
 		case "show":
 			foreach (GameObject root in SceneManager.GetActiveScene ().GetRootGameObjects ()) Show (root.transform, "");
@@ -66,6 +65,14 @@ public static class Program
 	}
 
 	static float Number (string text) { return float.Parse (text, CultureInfo.InvariantCulture); }
+
+	// Two frames, for what a tap or a load starts: the scripts' Start, and what they do a frame
+	// later.
+	public static void Settle ()
+	{
+		Host.Frame ();
+		Host.Frame ();
+	}
 
 	static void Press (float x, float y, bool down)
 	{

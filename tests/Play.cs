@@ -30,7 +30,7 @@ static class Play
 		if (setUp != null) setUp ();
 		Scenes.Register ();
 		Host.Load (scene);
-		Host.Frame ();
+		Program.Settle ();
 		return output;
 	}
 
