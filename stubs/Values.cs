@@ -13,7 +13,7 @@ namespace UnityEngine
 	public struct Vector3
 	{
 		public float x, y, z;
-		public static readonly Vector3 zero = new Vector3 (), one = new Vector3 (1, 1, 1), forward = new Vector3 (0, 0, 1), up = new Vector3 (0, 1, 0);
+		public static readonly Vector3 zero = new Vector3 (), one = new Vector3 (1, 1, 1), forward = new Vector3 (0, 0, 1);
 
 		public Vector3 (float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
 
