@@ -59,9 +59,9 @@ public class FPS : MonoBehaviour {
 		// The nearest deer head on the ray from the centre of the view.
 		RaycastHit hit = Physics.RaycastAll (transform.position, transform.forward).OrderBy (h => h.distance).First (h => h.collider.CompareTag ("DeerCollider"));
 		SetFireEnable (false);
-		GameObject bullet = (GameObject)Instantiate (bulletPrefab, transform.position, transform.rotation);
-		bullet.GetComponent<Bullet> ().setTargetObject (hit.collider.gameObject);
-		bullet.GetComponent<Bullet> ().showCamera ();
+		Bullet bullet = ((GameObject)Instantiate (bulletPrefab, transform.position, transform.rotation)).GetComponent<Bullet> ();
+		bullet.setTargetObject (hit.collider.gameObject);
+		bullet.showCamera ();
 	}
 
 	public void SetFireEnable (bool isEnabled) {

@@ -107,8 +107,9 @@ namespace UnityEngine
 		{
 			List<RaycastHit> hits = new List<RaycastHit> ();
 			float d;
+			direction = direction.normalized;
 			foreach (BoxCollider box in GameObject.All<BoxCollider> ())
-				if (box.Hit (origin, direction.normalized, out d) && d <= maxDistance)
+				if (box.Hit (origin, direction, out d) && d <= maxDistance)
 					hits.Add (new RaycastHit { collider = box, distance = d });
 			return hits.ToArray ();
 		}

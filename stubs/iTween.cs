@@ -60,8 +60,8 @@ public class iTween : MonoBehaviour
 				t.Stop ();
 			from = Read ();
 			to = (float[])from.Clone ();
-			if (args["position"] is Vector3) to = new[] { ((Vector3)args["position"]).x, ((Vector3)args["position"]).y, ((Vector3)args["position"]).z };
-			if (args["color"] is Color) to = new[] { ((Color)args["color"]).r, ((Color)args["color"]).g, ((Color)args["color"]).b, ((Color)args["color"]).a };
+			if (args["position"] is Vector3 v) to = new[] { v.x, v.y, v.z };
+			if (args["color"] is Color c) to = new[] { c.r, c.g, c.b, c.a };
 			if (args["alpha"] != null) to[3] = Convert.ToSingle (args["alpha"]);
 			if (args["x"] != null) to[0] = Convert.ToSingle (args["x"]);
 			if (args["y"] != null && kind != "punch") to[1] = Convert.ToSingle (args["y"]);
