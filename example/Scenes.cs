@@ -222,19 +222,24 @@ public static class Scenes
 		return mesh;
 	}
 
-	// The game's own button, with a blank sprite, at a place of its own.
+	// An object at the next free place for a button.
+	static GameObject Slot (string name, GameObject parent)
+	{
+		return New (name, parent, -6 + slot % 12 * 1.05f, -3 + slot++ / 12 * 0.6f);
+	}
+
+	// The game's own button, with a blank sprite.
 	static T GameButton<T> (string name, GameObject parent) where T : Button, new ()
 	{
-		GameObject g = New (name, parent, -6 + slot % 12 * 1.05f, -3 + slot++ / 12 * 0.6f);
+		GameObject g = Slot (name, parent);
 		g.AddComponent<SpriteRenderer> ().sprite = new Sprite (80, 40) { name = "blank" };
 		return g.AddComponent<T> ();
 	}
 
-	// A uGUI button at a place of its own, wired to a method with no argument as a Unity scene
-	// wires it.
+	// A uGUI button wired to a method with no argument, as a Unity scene wires it.
 	static GameObject UiButton (string name, GameObject parent, Action onClick)
 	{
-		GameObject g = New (name, parent, -6 + slot % 12 * 1.05f, -3 + slot++ / 12 * 0.6f);
+		GameObject g = Slot (name, parent);
 		g.AddComponent<UnityEngine.UI.Button> ().onClick = onClick;
 		return g;
 	}
