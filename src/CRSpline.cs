@@ -28,7 +28,8 @@ public static class CRSpline
     }
 	
 	/// <summary>
-	/// Picks the section by straight-line distances between points, not by curve arc length.
+	/// Picks the section by straight-line distances between points, not by curve arc length. Only
+	/// the sections from point 1 to point n-2 count, so t = 1 ends on point n-2.
 	/// </summary>
 	public static Vector3 InterpConstantSpeed(Vector3[] pts, float t)
 	{
@@ -40,7 +41,7 @@ public static class CRSpline
 		{
 			var l = (pts[i+1] - pts[i]).magnitude;
 			lengths[i] = l;
-			totalLength += l;
+			if (i >= 1 && i <= numSections) totalLength += l;
 		}
 		
 

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -102,13 +101,14 @@ public class PartsTests
 	[Fact]
 	public void ConstantSpeedSplinePicksSectionsByPointDistances ()
 	{
-		// The sections run from point 1 to point 4; the outer distances only add to the total.
+		// The sections run from point 1 to point 4, and so does t; the outer distances don't count.
 		float[] lengths = new float[points.Length - 1];
 		for (int i = 0; i < lengths.Length; i++) lengths[i] = (points[i + 1] - points[i]).magnitude;
-		float total = lengths.Sum ();
+		float total = lengths[1] + lengths[2] + lengths[3];
 		Near (points[1], CRSpline.InterpConstantSpeed (points, 0));
 		Near (points[2], CRSpline.InterpConstantSpeed (points, lengths[1] / total));
 		Near (points[3], CRSpline.InterpConstantSpeed (points, (lengths[1] + lengths[2]) / total));
+		Near (points[4], CRSpline.InterpConstantSpeed (points, 1));
 	}
 
 	[Fact]
