@@ -351,9 +351,8 @@ public class WeaponSelectionScript : MonoBehaviour {
 			}
 
 			text_Cost.text = "0";
-			// The bought gun becomes the selection. lockedWeaponNum holds the index last picked
-			// through a label button.
-			lastSelectedIndex = lockedWeaponNum;
+			// The bought gun becomes the selection.
+			lastSelectedIndex = index;
 		
 			
 			PlayerPrefs.SetInt ("selectedWeapon", lastSelectedIndex);	

@@ -106,7 +106,8 @@ public class MainMenuTests
 	{
 		Play.Start ("MainMenu");
 		OpenShop (4500);
-		Play.Do ("click DragonovButton", "click BuyButton");
+		// Hawk is picked by its label, then Dragonov is reached with the arrows and bought.
+		Play.Do ("click HawkButton", "click PreviousButton", "click BuyButton");
 		Assert.Equal ("0", Play.Text ("text_total_cash"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("totalcash", 9));
 		Assert.Equal (1, PlayerPrefs.GetInt ("weapon1"));
@@ -123,6 +124,7 @@ public class MainMenuTests
 		});
 		OpenShop (20500);
 		Play.Do ("click MiniButton", "click BuyButton");
+		Assert.Equal (4, PlayerPrefs.GetInt ("selectedWeapon"));
 		Assert.False (Play.Shown ("GunPass"));
 	}
 
