@@ -66,15 +66,16 @@ public class Button : MonoBehaviour
 					iTween.ScaleTo (transform.gameObject, iTween.Hash ("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 				}
 			} else if (Input.GetMouseButtonUp (0)) {
+				bool wasTouchDown = isTouchDown;
 				if (hasTexture)
 					render.sprite = texture1;
 				if (isTouchDown) {
 					isTouchDown = false;
 					iTween.ScaleTo (transform.gameObject, iTween.Hash ("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));				
 				}
-				// The click fires when the release lands inside the rect and a handler is
-				// subscribed.
-				if (createRect ().Contains (mousePosition) && TouchDown_Click_Event != null) {
+				// The click fires when the press began on this button, the release lands inside the
+				// rect and a handler is subscribed.
+				if (wasTouchDown && createRect ().Contains (mousePosition) && TouchDown_Click_Event != null) {
 					TouchDown_Click_Event ();
 				}
 			}	

@@ -145,8 +145,9 @@ public class GameOverDialog : MonoBehaviour
             text_reward_value.text = GivenRewards.ToString();
             yield return new WaitForSeconds(1);
 
-            // Clears the sound counter and the timer so the total gets its own 1.5-second count-up
-            // window.
+            // Stops the first timer and clears the sound counter and the timer so the total gets its
+            // own 1.5-second count-up window.
+            StopAllCoroutines();
             counter = 0;
             TimerDelay = false;
             StartCoroutine(TotalPointsShow(TotalScore));

@@ -126,7 +126,7 @@ public class WeaponSelectionScript : MonoBehaviour {
 			}		
 		}
 		
-		powerBarsArray [0].SetActive (true);
+		powerBarsArray [index].SetActive (true);
 
 		for(int i=0;i<weaponsLabelButtons.Length;i++){
 			// Each label button's Tagging value becomes the weapon index when it is clicked.
@@ -483,6 +483,7 @@ public class WeaponSelectionScript : MonoBehaviour {
 		
 		weaponsArray[index].SetActive (false);
 		weaponsLabelButtons [index].transform.GetChild (0).gameObject.SetActive (false);
+		powerBarsArray [index].SetActive (false);
 		
 		index++;
 		
@@ -496,6 +497,7 @@ public class WeaponSelectionScript : MonoBehaviour {
 		weaponsLabelButtons [index].transform.GetChild (0).gameObject.SetActive (true);
 
 		weaponsArray[index].SetActive (true);
+		powerBarsArray [index].SetActive (true);
 		
 		checkSelectedWeapon ();
 	}
@@ -506,6 +508,7 @@ public class WeaponSelectionScript : MonoBehaviour {
 		
 		weaponsArray[index].SetActive (false);
 		weaponsLabelButtons [index].transform.GetChild (0).gameObject.SetActive (false);
+		powerBarsArray [index].SetActive (false);
 
 		index--;
 
@@ -516,6 +519,7 @@ public class WeaponSelectionScript : MonoBehaviour {
 		
 		weaponsLabelButtons [index].transform.GetChild (0).gameObject.SetActive (true);
 		weaponsArray[index].SetActive (true);
+		powerBarsArray [index].SetActive (true);
 
 		checkSelectedWeapon ();
 	}
