@@ -123,7 +123,7 @@ public class Area : MonoBehaviour {
 				GameObject obj = (GameObject)enemyArray [i];
 				Enemy enemy = (Enemy)obj.GetComponent ("Enemy");
 				// check if the enemy if fullfil collision criteria.
-				if (enemy.isHit0) {
+				if (enemy.isHit) {
 					// remove path from busy array
 					busyPathArray.Remove(enemy.GetPathNo());
 					// remove from enemy array

@@ -8,7 +8,7 @@ public class Enemy : MonoBehaviour {
 	public float speed = 4f;
 	// Index of this deer's flee point in DeerMovementScript, set in the scene.
 	public new int tag;
-	public bool isHit0;
+	public bool isHit;
 	public bool isHitInHead;
 
 	private Area area;
@@ -48,7 +48,7 @@ public class Enemy : MonoBehaviour {
 	}
 
 	public void HitMe () {
-		isHit0 = true;
+		isHit = true;
 	}
 
 	public void Pause () {
@@ -60,7 +60,7 @@ public class Enemy : MonoBehaviour {
 	}
 
 	void Update () {
-		if (points == null || isHit0 || isPaused || progress >= 1)
+		if (points == null || isHit || isPaused || progress >= 1)
 			return;
 		progress = Mathf.Min (1, progress + speed * Time.deltaTime / pathLength);
 		transform.position = CRSpline.InterpConstantSpeed (points, progress);

@@ -89,7 +89,7 @@ public class GamePlayTests
 
 		for (int i = 0; i < 20; i++) {
 			Play.Do ("wait 1");
-			Assert.InRange (WalkingDeer ().Count (d => !d.isHit0), 1, 2);
+			Assert.InRange (WalkingDeer ().Count (d => !d.isHit), 1, 2);
 		}
 
 		// A hit deer leaves the area and goes later.
