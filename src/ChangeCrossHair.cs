@@ -5,8 +5,8 @@ public class ChangeCrossHair : MonoBehaviour
 {
     public bool isEnemyDetected;
 
-    public delegate void ChangeCrossHair_(bool isTarget);
-    public static event ChangeCrossHair_ OnChangeCrossHair;
+    public delegate void ChangeCrossHairEvent(bool isTarget);
+    public static event ChangeCrossHairEvent OnChangeCrossHair;
 
     public Camera myCamera;
     public float DetectorLength = 20000f;
@@ -39,7 +39,7 @@ public class ChangeCrossHair : MonoBehaviour
                     }
                 }
 
-                if (hit.collider.gameObject.layer == 00 && hit.collider.CompareTag("DeerCollider"))
+                if (hit.collider.gameObject.layer == 0 && hit.collider.CompareTag("DeerCollider"))
                     isEnemyDetected = true;
                 else
                     isEnemyDetected = false;
