@@ -56,16 +56,14 @@ public class ConsentScript : MonoBehaviour {
 			Debug.Log("Initailizing start called...");
 
 		}
-		// For an int-backed enum, GetHashCode returns the underlying value, which is the id
-		// IntailizeDialog branches on.
-		IntailizeDialog(selectedBrand.GetHashCode());
+		IntailizeDialog(selectedBrand);
 		if(PlayerPrefs.GetInt("Coming_From_OtherScene",0)==1){
 			PlayerPrefs.SetInt("Coming_From_OtherScene",0);
 		}
 	}
 
-	  void IntailizeDialog(int id){
-		if(id==0){
+	  void IntailizeDialog(brand id){
+		if(id==brand.Pelderix){
 			bg.sprite=pelderixDialog;
 			okButton.sprite=GssokButton;
 			// Only this brand turns the No button on. Other brands leave it as the scene set it.
@@ -75,21 +73,21 @@ public class ConsentScript : MonoBehaviour {
 			bg.SetNativeSize ();
 			okButton.SetNativeSize();
 			privacyButton.SetNativeSize ();
-		}else if(id==5){
+		}else if(id==brand.Melrovik){
 			bg.sprite=melrovikDialog;
 			okButton.sprite=melrovikokButton;
 			privacyButton.sprite=melrovikprivacyButton;
 			bg.SetNativeSize ();
 			okButton.SetNativeSize();
 			privacyButton.SetNativeSize ();
-		}else if(id==7){
+		}else if(id==brand.IxvoRio){
 			bg.sprite=theIxvoRioDialog;
 			okButton.sprite=IxvoRiookButton;
 			privacyButton.sprite=ixvoRioprivacyButton;
 			bg.SetNativeSize ();
 			okButton.SetNativeSize();
 			privacyButton.SetNativeSize ();
-		}else if(id==2 || id==3 || id==6){
+		}else if(id==brand.Titan || id==brand.Pelvedor || id==brand.Vital){
 			bg.sprite=group2Dialog;
 			okButton.sprite=group2okButton;
 			privacyButton.sprite=group2privacyButton;
