@@ -37,7 +37,7 @@ public class Area : MonoBehaviour {
 		enemyGameObject = transform.Find ("EnemyObject");
 		enemyArray = new ArrayList ();
 		busyPathArray = new ArrayList ();
-		prefab_timer = (GameObject)GameObject.FindGameObjectWithTag ("Timer");
+		prefab_timer = GameObject.FindGameObjectWithTag ("Timer");
 		int pathModel = pathGameObject.childCount;
 		paths = new iTweenPath[pathModel];
 		for(int i=0; i<pathModel; i++)
@@ -103,8 +103,7 @@ public class Area : MonoBehaviour {
 						GameObject enemyGo = Instantiate (enemy_prefab, enemy_prefab.transform.position, Quaternion.identity) as GameObject;
 						// Handle the enemy script, setting time to live etc.
 						Enemy enemy = (Enemy)enemyGo.GetComponent ("Enemy");
-						Area area = (Area)transform.GetComponent ("Area");
-						enemy.SetArea (area);
+						enemy.SetArea (this);
 						enemy.SetType (areaType);
 						enemy.SetPathPoints (iTweenPath.GetPath (paths [random].name));
 						enemy.SetPathNo (random);

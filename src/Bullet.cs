@@ -108,7 +108,7 @@ public class Bullet : MonoBehaviour
 			effect.GetComponent<ParticleSystem> ().Play ();
 			Destroy (effect, 3);
 
-			headHit = GameObject.Find("HeadshotText").gameObject;
+			headHit = GameObject.Find("HeadshotText");
 			iTween.FadeTo(headHit, iTween.Hash("alpha", 0, "amount", 1));
 			iTween.MoveTo(headHit, iTween.Hash(  "delay", 0.1f,"y", headHit.transform.position.y + 2, "time", 3));
 			iTween.FadeTo(headHit, iTween.Hash("delay", 0f, "alpha",1,"amount", 0));

@@ -25,7 +25,7 @@ public class Button : MonoBehaviour
 		// The scale at startup is the rest size; pressing grows it by 0.05 on each axis.
 		px = transform.localScale.x;
 		py = transform.localScale.y;
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer> ().GetComponent<Renderer> ();
+		render = gameObject.GetComponent<SpriteRenderer> ();
 		
 	}
 

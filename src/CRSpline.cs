@@ -10,8 +10,8 @@ public static class CRSpline
     {
         int numSections = pts.Length - 3;
         // Min keeps t = 1 on the last section with u = 1 rather than past the end.
-        int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
-        float u = t * (float)numSections - (float)currPt;
+        int currPt = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
+        float u = t * numSections - currPt;
 
         Vector3 a = pts[currPt];
         Vector3 b = pts[currPt + 1];

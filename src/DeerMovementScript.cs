@@ -39,8 +39,8 @@ public class DeerMovementScript : MonoBehaviour {
 		yield return new  WaitForSeconds(3);
 		GameObject[] allDeer= GameObject.FindGameObjectsWithTag("Deer");
 		foreach (GameObject deer in allDeer) {
-			// The Enemy tag, cast to int, must index within fleePoint.
-			Vector3 posToMove=fleePoint[(int)deer.GetComponent<Enemy>().tag].position;
+			// The Enemy tag must index within fleePoint.
+			Vector3 posToMove=fleePoint[deer.GetComponent<Enemy>().tag].position;
 			float distance = Vector3.Distance(transform.position,posToMove);
 			float speed=10f;
 			float time =  distance/speed; 

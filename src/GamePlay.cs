@@ -9,7 +9,7 @@ public class GamePlay : MonoBehaviour {
 	{
 		// Turns on only the first weapon whose GameObject name equals the selected name and passes
 		// it the aiming limits. If no name matches, no weapon is active.
-		string weaponName = GameConstants.SelectedWeaponName.ToString();
+		string weaponName = GameConstants.SelectedWeaponName;
 		for (int i=0; i<playerWeaponsArray.Length; i++) 
 		{
 			if(weaponName == playerWeaponsArray[i].name)

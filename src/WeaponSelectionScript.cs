@@ -145,7 +145,7 @@ public class WeaponSelectionScript : MonoBehaviour {
 		UnlockAllButton = GameObject.Find ("UnlockAll");
 
 		//iTween Tween repeat all time when Scence is showing.
-		iTween.PunchPosition(GunPassButton.gameObject,iTween.Hash("x",0.5f,"time",1,"delay",0.4f,"looptype","loop","easetype",iTween.EaseType.easeOutQuad));
+		iTween.PunchPosition(GunPassButton,iTween.Hash("x",0.5f,"time",1,"delay",0.4f,"looptype","loop","easetype",iTween.EaseType.easeOutQuad));
 
 		//LOCKED button setting
 		LOCKED = GameObject.Find("Locked");
@@ -221,8 +221,8 @@ public class WeaponSelectionScript : MonoBehaviour {
 
 		PlayButtonSound ();
 
-		obj_Cost.gameObject.SetActive (false);
-		obj_Buy.gameObject.SetActive (true);
+		obj_Cost.SetActive (false);
+		obj_Buy.SetActive (true);
 
 		LOCKED.SetActive (false);
 
@@ -304,8 +304,8 @@ public class WeaponSelectionScript : MonoBehaviour {
 		
 		if (GameConstants.purchasingWeapon) return;
 		
-		obj_Cost.gameObject.SetActive (true);
-		obj_Buy.gameObject.SetActive (false);
+		obj_Cost.SetActive (true);
+		obj_Buy.SetActive (false);
 
 		BuyButton.SetActive (true);
 
