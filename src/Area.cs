@@ -38,9 +38,9 @@ public class Area : MonoBehaviour {
 		enemyArray = new ArrayList ();
 		busyPathArray = new ArrayList ();
 		prefab_timer = GameObject.FindGameObjectWithTag ("Timer");
-		int pathModel = pathGameObject.childCount;
-		paths = new iTweenPath[pathModel];
-		for(int i=0; i<pathModel; i++)
+		int pathCount = pathGameObject.childCount;
+		paths = new iTweenPath[pathCount];
+		for(int i=0; i<pathCount; i++)
 		{
 			iTweenPath path = pathGameObject.GetChild (i).GetComponent<iTweenPath>();
 			paths [i] = path;
@@ -139,11 +139,11 @@ public class Area : MonoBehaviour {
 	}
 
 	// timer prefab which instantiate the enemy game object waiting till time duration.
-	private Timer CreateTimer(int delay_)
+	private Timer CreateTimer(int delay)
 	{
-		GameObject f = Instantiate (prefab_timer, Vector3.zero, Quaternion.identity) as GameObject;
-		Timer timer = (Timer)f.GetComponent ("Timer");
-		timer.SetTimeDuration (delay_);
+		GameObject timerObject = Instantiate (prefab_timer, Vector3.zero, Quaternion.identity) as GameObject;
+		Timer timer = (Timer)timerObject.GetComponent ("Timer");
+		timer.SetTimeDuration (delay);
 		return timer;
 	}
 }
